@@ -47,6 +47,7 @@ using GoogleMobileAds.Api;
 
 
 	private static RewardBasedVideoAd  rewardBasedVideo;
+	private static bool rewardHandlersRegistered;
 	 
 		public void RequestInterstitial()
 		{
@@ -99,13 +100,25 @@ using GoogleMobileAds.Api;
 		// RewardBasedVideoAd is a singleton; the ad unit is passed with each load.
 		rewardBasedVideo = RewardBasedVideoAd.Instance;
 
+		// The singleton outlives scenes, so its handlers are registered once a run; registering on
+		// every request would pay several times for one view.
+		if (!rewardHandlersRegistered) {
+			rewardHandlersRegistered = true;
+			rewardBasedVideo.OnAdLoaded += HandleRewardBasedVideoLoaded;
+			rewardBasedVideo.OnAdFailedToLoad += HandleRewardBasedVideoFailedToLoad;
+			rewardBasedVideo.OnAdOpening += HandleRewardBasedVideoOpened;
+			rewardBasedVideo.OnAdStarted += HandleRewardBasedVideoStarted;
+			rewardBasedVideo.OnAdClosed += HandleRewardBasedVideoClosed;
+			rewardBasedVideo.OnAdRewarded += HandleRewardBasedVideoRewarded;
+			rewardBasedVideo.OnAdLeavingApplication += HandleRewardBasedVideoLeftApplication;
+		}
+
 		AdRequest request = new AdRequest.Builder().Build();
 		rewardBasedVideo.LoadAd(request, adUnitIdrew);
 		}
 
 	public void Rewardvideoadd()
 	{
-		rewardBasedVideo.Show ();
 		if (rewardBasedVideo.IsLoaded()) 
 		{
 			rewardBasedVideo.Show();
