@@ -288,9 +288,9 @@ namespace UnityEngine
 	/// <summary>Unity's rotations: Euler angles in degrees, applied z, then x, then y.</summary>
 	public struct Quaternion
 	{
-		public float x, y, z, w;
+		internal float x, y, z, w;
 
-		public Quaternion(float x, float y, float z, float w)
+		internal Quaternion(float x, float y, float z, float w)
 		{
 			this.x = x;
 			this.y = y;
@@ -357,7 +357,7 @@ namespace UnityEngine
 	{
 		public float r, g, b, a;
 
-		public Color(float r, float g, float b, float a = 1)
+		internal Color(float r, float g, float b, float a = 1)
 		{
 			this.r = r;
 			this.g = g;
