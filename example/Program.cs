@@ -66,7 +66,6 @@ public static class Program
 		for (int i = 0; i < 4; i++)
 		{
 			var tree = Make("Tree" + (i + 1)).AddComponent<TreeScript>();
-			tree.gameObject.AddComponent<AudioSource>();
 			tree.transform.position = new Vector3(10 * i - 15, 0, 20);
 			tree.gameManager = gameManager;
 			tree.brokenTreeObject = brokenTree;

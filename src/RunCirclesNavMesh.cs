@@ -24,7 +24,6 @@ public class RunCirclesNavMesh : MonoBehaviour
 	// Use this for initialization
 	void Start ()
     {
-        destroy = false;
         previousWaypoint = currentWaypoint = 0;
         nma.speed = speed;
 

@@ -34,7 +34,7 @@ public class TreeScript : MonoBehaviour {
 	{
 		
 		if (treeCutSound) {                                // If we have a sound effect
-			GetComponent<AudioSource>().PlayOneShot (treeCutSound);      // Play sound effect if axe hits the tree
+			AudioSource.PlayClipAtPoint (treeCutSound, transform.position);      // Played apart from the tree, which is disabled below
 		} 
 		
 		Instantiate (brokenTreeObject , transform.position, Quaternion.identity);    // Instantiate the broken tree.

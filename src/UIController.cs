@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 using UnityEngine.UI;
 using UnityEngine.Advertisements;
 using UnityStandardAssets.Vehicles.Car;
@@ -88,7 +89,18 @@ public class UIController : MonoBehaviour
 
     public void StartInvokeRepeatingUnity()
     {
-        InvokeRepeating("callUnityAds", 0.1f, 1f);
+        StartCoroutine("PollUnityAds");
+    }
+
+    IEnumerator PollUnityAds()
+    {
+        // Real seconds, since the complete and failed panels stop scaled time.
+        yield return new WaitForSecondsRealtime(0.1f);
+        while (true)
+        {
+            callUnityAds();
+            yield return new WaitForSecondsRealtime(1f);
+        }
     }
     public void callUnityAds()
     {
@@ -96,8 +108,7 @@ public class UIController : MonoBehaviour
         if (Advertisement.isReady())
         {
             Advertisement.Show();
-            CancelInvoke("callUnityAds");
-            Destroy(gameObject);
+            StopCoroutine("PollUnityAds");
         }
     }
     // Update is called once per frame

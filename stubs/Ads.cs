@@ -1,6 +1,7 @@
 // Stand-ins for the ad SDKs: Unity Ads (UnityEngine.Advertisements), Google Mobile Ads
 // (GoogleMobileAds.Api), Chartboost (ChartboostSDK) and AlternateAdCall. No ad network is reached:
-// ads load at once, and what each one does is written on the console through Debug.Log.
+// a Unity ad is ready one real second after Initialize, the others load at once, and what each one
+// does is written on the console through Debug.Log.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -9,11 +10,11 @@ namespace UnityEngine.Advertisements
 {
 	public static class Advertisement
 	{
-		static bool initialized;
+		static double readyAt = double.PositiveInfinity;
 
-		public static void Initialize(string gameId, bool testMode) => initialized = true;
+		public static void Initialize(string gameId, bool testMode) => readyAt = Engine.realNow + 1;
 
-		public static bool isReady() => initialized;
+		public static bool isReady() => Engine.realNow >= readyAt;
 
 		public static void Show() => Debug.Log("Unity Ads: ad shown");
 	}

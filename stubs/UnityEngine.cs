@@ -128,15 +128,17 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		internal class Routine { public MonoBehaviour owner; public IEnumerator body; public int frame; public double at; }
+		internal class Routine { public MonoBehaviour owner; public IEnumerator body; public string name; public int frame; public double at, realAt; }
 		internal class Repeat { public MonoBehaviour owner; public string name; public double next; public float rate; }
 		internal static readonly List<Routine> routines = new List<Routine>();
 		internal static readonly List<Repeat> repeats = new List<Repeat>();
 
 		/// <summary>Runs up to the first yield now; the engine resumes it on later frames.</summary>
-		public void StartCoroutine(IEnumerator routine)
+		public void StartCoroutine(IEnumerator routine) => StartCoroutine(routine, null);
+
+		void StartCoroutine(IEnumerator routine, string name)
 		{
-			var started = new Routine { owner = this, body = routine };
+			var started = new Routine { owner = this, body = routine, name = name };
 			routines.Add(started);
 			Engine.Resume(started);
 		}
@@ -147,8 +149,10 @@ namespace UnityEngine
 		{
 			var method = Find(methodName);
 			var parameters = method.GetParameters();
-			StartCoroutine((IEnumerator)method.Invoke(this, parameters.Length == 0 ? null : new[] { Convert.ChangeType(value, parameters[0].ParameterType) }));
+			StartCoroutine((IEnumerator)method.Invoke(this, parameters.Length == 0 ? null : new[] { Convert.ChangeType(value, parameters[0].ParameterType) }), methodName);
 		}
+
+		public void StopCoroutine(string methodName) => routines.RemoveAll(r => r.owner == this && r.name == methodName);
 
 		public void InvokeRepeating(string methodName, float time, float repeatRate) =>
 			repeats.Add(new Repeat { owner = this, name = methodName, next = Engine.now + time, rate = repeatRate });
@@ -162,7 +166,7 @@ namespace UnityEngine
 	public static class Engine
 	{
 		internal static int frame;
-		internal static double now;
+		internal static double now, realNow;
 
 		public static void Step(float seconds)
 		{
@@ -176,6 +180,7 @@ namespace UnityEngine
 			double delta = 0.02 * Time.timeScale;
 			Time.deltaTime = (float)delta;
 			now += delta;
+			realNow += 0.02;
 			foreach (var b in Live(false).Where(b => !b.awake))
 			{
 				b.awake = true;
@@ -193,7 +198,7 @@ namespace UnityEngine
 			foreach (var b in Live(true))
 				b.Send("Update");
 			foreach (var r in MonoBehaviour.routines.ToArray())
-				if (r.frame < frame && now >= r.at - 1e-6)
+				if (r.frame < frame && now >= r.at - 1e-6 && realNow >= r.realAt - 1e-6)
 					Resume(r);
 			foreach (var r in MonoBehaviour.repeats.ToArray())
 				if (!r.owner)
@@ -215,7 +220,7 @@ namespace UnityEngine
 						yield return b;
 		}
 
-		/// <summary>A coroutine stops with its object; otherwise it waits a frame or its scaled seconds.</summary>
+		/// <summary>A coroutine stops with its object; otherwise it waits a frame, or its scaled or real seconds.</summary>
 		internal static void Resume(MonoBehaviour.Routine r)
 		{
 			if (!r.owner || !r.owner.gameObject.activeInHierarchy || !r.body.MoveNext())
@@ -225,6 +230,7 @@ namespace UnityEngine
 			}
 			r.frame = frame;
 			r.at = r.body.Current is WaitForSeconds wait ? now + wait.seconds : 0;
+			r.realAt = r.body.Current is WaitForSecondsRealtime real ? realNow + real.seconds : 0;
 		}
 	}
 
@@ -413,6 +419,13 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) => this.seconds = seconds;
 	}
 
+	public class WaitForSecondsRealtime
+	{
+		internal readonly float seconds;
+
+		public WaitForSecondsRealtime(float seconds) => this.seconds = seconds;
+	}
+
 	[AttributeUsage(AttributeTargets.Field)]
 	public class SerializeField : Attribute { }
 
@@ -431,7 +444,7 @@ namespace UnityEngine
 	{
 		public void Play() => Debug.Log(gameObject.name + " plays its sound");
 
-		public void PlayOneShot(AudioClip clip) => Debug.Log(gameObject.name + " plays " + clip.name);
+		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) => Debug.Log("One shot audio plays " + clip.name);
 	}
 
 	public class Animation : Behaviour

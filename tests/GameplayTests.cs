@@ -113,7 +113,7 @@ public class GameplayTests
 		Assert.Equal(25, trees[0].health);
 		Assert.Equal(0, ui.gameManager.wood);
 
-		Assert.Contains("Tree1 plays TreeCut", Host.Log(trees[0].DamageTree));
+		Assert.Contains("One shot audio plays TreeCut", Host.Log(trees[0].DamageTree));
 		Assert.False(trees[0].gameObject.activeSelf);
 		Assert.Equal(trees[0].transform.position, GameObject.FindGameObjectWithTag("BrokenTree").transform.position);
 		Assert.True(trees[0].woodPoppup.activeSelf);
@@ -172,8 +172,8 @@ public class GameplayTests
 		var waypoints = new[] { Host.Make("A", true, 0, 20), Host.Make("B", true, 20, 20) };
 		var looping = Enemy(waypoints);
 		var once = Enemy(waypoints);
-		Engine.Step(1f);
 		once.destroy = true;
+		Engine.Step(1f);
 		Host.Near(new Vector3(0, 0, 5), looping.transform.position);
 		Engine.Step(3.5f);
 		Assert.Equal(1, looping.currentWaypoint);

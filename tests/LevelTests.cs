@@ -91,10 +91,16 @@ public class LevelTests
 	{
 		var ui = Host.Level();
 		ui.StartLevel();
-		Assert.Contains("Unity Ads: ad shown", Host.Log(ui.LevelFailed));
+		Assert.DoesNotContain("Unity Ads: ad shown", Host.Log(ui.LevelFailed));
 		Assert.True(ui.LevelFailedP.activeSelf);
 		Assert.False(ui.InGameUI.activeSelf);
 		Assert.Equal(0, Time.timeScale);
+
+		// The ad that was not ready is polled for while time stands still, shown once, and the
+		// panel's buttons stay.
+		Assert.Contains("Unity Ads: ad shown", Host.Log(() => Engine.Step(1.5f)));
+		Assert.DoesNotContain("Unity Ads: ad shown", Host.Log(() => Engine.Step(2f)));
+		Assert.True(ui.gameObject);
 	}
 
 	[Fact]
