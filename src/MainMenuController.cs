@@ -58,11 +58,11 @@ public class MainMenuController : MonoBehaviour
 		LoadingSplash.SetActive (false);
 		aaaag.SetActive (true);
 		BackToMainPanel();
-		Chaaaaaaartboost ();
+		Chartboost ();
 
 	}
 
-	public void Chaaaaaaartboost()
+	public void Chartboost()
 	{
 		AlternateAdCall.CallInterstitialAd ("MainMenu");
 		// Polls every 0.4 s, starting after 0.1 s. It caches until Chartboost has an interstitial,
