@@ -253,14 +253,14 @@ public class UIController : MonoBehaviour
     public void EnableCarScripts()
     {
         //Find all scripts attached to car
-        MonoBehaviour[] activateCarScripts = car.GetComponents<MonoBehaviour>();
+        MonoBehaviour[] carScripts = car.GetComponents<MonoBehaviour>();
 
         //Activate them
-        foreach (MonoBehaviour activateCarScript in activateCarScripts)
+        foreach (MonoBehaviour carScript in carScripts)
         {
             // Enables every script on the car. Children named CarDoor or CarMesh are hidden, all
             // others shown. DisableCarScripts reverses both.
-            activateCarScript.enabled = true;
+            carScript.enabled = true;
         }
 
         foreach (Transform TargetMemeberCar in car.transform)
@@ -291,12 +291,12 @@ public class UIController : MonoBehaviour
         }
 
         //Find all scripts attached to car
-        MonoBehaviour[] activateCarScripts = car.GetComponents<MonoBehaviour>();
+        MonoBehaviour[] carScripts = car.GetComponents<MonoBehaviour>();
 
         //Deactivate them
-        foreach (MonoBehaviour activateCarScript in activateCarScripts)
+        foreach (MonoBehaviour carScript in carScripts)
         {
-            activateCarScript.enabled = false;
+            carScript.enabled = false;
         }
     }
 }
